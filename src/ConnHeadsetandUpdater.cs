@@ -562,7 +562,7 @@ namespace LorvaVex
             if (hInDev != IntPtr.Zero)
             {
                 byte[] recvData = new byte[8];
-                if (device.ReadData(hInDev, 0, recvData, (uint)8))
+                if (device.ReadData(hInDev, 0, recvData, (ushort)8))
                 {
                     // AllZero is true only when the 8 bytes at address 0 equal TargetZeroHeader.
                     // Only then does the boot version check go ahead.
@@ -764,7 +764,7 @@ namespace LorvaVex
                 // The 8 bytes written at address 0 are the same region CheckEEPROMData compares
                 // with TargetZeroHeader. The array length sets the write size.
                 byte[] sendData = { (byte)'Y', 0x0, 0xA6, (byte)'g', 0x09, 0xBC, 0x16, 0xD3 };
-                if (device.WriteData(hInDev, 0, sendData, (uint)sendData.Length))
+                if (device.WriteData(hInDev, 0, sendData, (ushort)sendData.Length))
                 {
 
 
