@@ -27,8 +27,15 @@ namespace LorvaVex
             ClientSize = new Size(400, 160);
             StartPosition = FormStartPosition.CenterScreen;
             Text = string.Format(ResourceStr.Title, Common.updateInfo.ProductName.ToUpper());
-            // Close is the default next page, so closing this page in any way ends the program.
+        }
+
+        /// <summary>
+        /// However this page is closed, Close is the next page, so the program ends.
+        /// </summary>
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
             Common.NextPage = PageIndex.Close;
+            base.OnFormClosed(e);
         }
 
         private void buttonFinish_Click(object sender, EventArgs e)
