@@ -133,13 +133,14 @@ namespace LorvaVex.Tests
 
         public void Dispose()
         {
-            // A failed test may leave a message box open: close it with the pages.
+            // A failed test may leave a message box open: close it and the pages, newest first; the
+            // last page to close ends the program through appContextDevice.
             if (!ended.IsSet)
                 invoker.BeginInvoke((Action)(() =>
                 {
-                    foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                    Common.NextPage = PageIndex.Close;
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToArray())
                         form.Close();
-                    Application.ExitThread();
                 }));
             ended.Wait(10000);
         }
