@@ -60,7 +60,7 @@ namespace LorvaVex.Tests
                 Application.Run(context);
                 ended.Set();
             });
-            started.Wait();
+            Assert.True(started.Wait(60000), "the UI thread is still busy");
         }
 
         public static string VersionEndingAt(int end, string target)
@@ -68,11 +68,18 @@ namespace LorvaVex.Tests
             return new string('x', end - target.Length) + target;
         }
 
-        /// <summary>Describes the receiver anew; the unique comment makes the stand-in read it again.</summary>
+        /// <summary>
+        /// Describes the receiver anew; the unique comment makes the stand-in read it again. The file
+        /// is replaced whole, so the stand-in never reads it half written.
+        /// </summary>
         public static void Plug(string dongle)
         {
             Environment.SetEnvironmentVariable("RECOVERDLL_DONGLE", file);
-            File.WriteAllText(file, dongle + "\n# " + Guid.NewGuid() + "\n");
+            File.WriteAllText(file + ".new", dongle + "\n# " + Guid.NewGuid() + "\n");
+            if (File.Exists(file))
+                File.Replace(file + ".new", file, null);
+            else
+                File.Move(file + ".new", file);
         }
 
         /// <summary>Runs the query on the UI thread; fails once the program has ended.</summary>
