@@ -9,7 +9,7 @@ namespace LorvaVex.Tests
     /// <summary>One test for each job of the program, run from its start.</summary>
     public class JobTests
     {
-        static bool RecoveryOffered(App app)
+        static bool RecoveryOffered()
         {
             return App.Find("labelPromptMessage").Text == ResourceStr.recoverreq && App.Find("buttonUpdate").Enabled;
         }
@@ -41,7 +41,7 @@ namespace LorvaVex.Tests
             using (var app = new App(App.Boot))
             {
                 Assert.False(app.On(() => App.Find("buttonUpdate").Enabled));
-                app.Until(() => RecoveryOffered(app));
+                app.Until(() => RecoveryOffered());
                 Assert.Contains("Hope_T1", Common.updateInfo.DongleblFWVer);
             }
         }
@@ -50,7 +50,7 @@ namespace LorvaVex.Tests
         public void NormalReceiverAtStartOffersRecoveryAtOnce()
         {
             using (var app = new App(App.Normal))
-                Assert.True(app.On(() => RecoveryOffered(app)));
+                Assert.True(app.On(() => RecoveryOffered()));
         }
 
         [Fact]
@@ -59,7 +59,7 @@ namespace LorvaVex.Tests
             using (var app = new App("present=0"))
             {
                 App.Plug(App.Boot);
-                app.Until(() => RecoveryOffered(app));
+                app.Until(() => RecoveryOffered());
             }
         }
 
@@ -68,7 +68,7 @@ namespace LorvaVex.Tests
         {
             using (var app = new App(App.Boot))
             {
-                app.Until(() => RecoveryOffered(app));
+                app.Until(() => RecoveryOffered());
                 app.Click("buttonUpdate");
                 EndsOnCongratulation(app);
             }
@@ -111,7 +111,7 @@ namespace LorvaVex.Tests
             // The receiver comes back under an id the program does not watch, so nothing returns.
             using (var app = new App(App.Boot.Replace("pid=051A", "pid=0999")))
             {
-                app.Until(() => RecoveryOffered(app));
+                app.Until(() => RecoveryOffered());
                 app.Click("buttonUpdate");
                 app.Answer("Retry", 45);
                 App.Plug(App.Normal);
