@@ -69,9 +69,11 @@ static void post(unsigned int vid, unsigned int pid, int arrival)
         /* Message fields travel as 32-bit values, so the records must lie below 2 GiB. */
         records = mmap((void *)0x10000000, RECORD_SIZE * RECORDS, PROT_READ | PROT_WRITE,
                        MAP_PRIVATE | MAP_ANONYMOUS | MAP_FIXED_NOREPLACE, -1, 0);
+#ifdef MAP_32BIT
         if (records == MAP_FAILED)
             records = mmap(NULL, RECORD_SIZE * RECORDS, PROT_READ | PROT_WRITE,
                            MAP_PRIVATE | MAP_ANONYMOUS | MAP_32BIT, -1, 0);
+#endif
         if (records == MAP_FAILED) {
             records = NULL;
             return;
