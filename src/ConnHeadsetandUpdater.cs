@@ -73,6 +73,7 @@ namespace LorvaVex
                 if (hDev != IntPtr.Zero)
                 {
                     Common.dongleconnected = true;
+                    device.CloseDev(hDev);
                 }
                 else
                 {
@@ -80,6 +81,7 @@ namespace LorvaVex
                     if (hDev != IntPtr.Zero)
                     {
                         Common.dongleconnected = true;
+                        device.CloseDev(hDev);
                     }
                 }
             }
@@ -153,7 +155,10 @@ namespace LorvaVex
             IntPtr hDev = IntPtr.Zero;
             hDev = device.OpenDev(Convert.ToUInt32(Common.updateInfo.DongleBLVID, 16), Convert.ToUInt32(Common.updateInfo.DongleBLPID, 16));
             if (hDev != IntPtr.Zero)
+            {
                 device.WriteData(hDev, 0, sendData, 8);
+                device.CloseDev(hDev);
+            }
         }
         private void RefreshUI()
         {
@@ -366,9 +371,11 @@ namespace LorvaVex
             string DongleFWVer = "";
             if (!device.GetFWVer(hInDev, 0x3D, recvData))
             {
+                device.CloseDev(hInDev);
                 e.Result = 2;
                 return;
             }
+            device.CloseDev(hInDev);
 
             // Encoding.Default keeps any zero bytes as '\0' characters. The marker tests later use
             // Contains, so padding after the text does not affect them.
@@ -573,6 +580,7 @@ namespace LorvaVex
                 }
                 else
                 {
+                    device.CloseDev(hInDev);
                     e.Result = 2;
                 }
             }
@@ -689,6 +697,7 @@ namespace LorvaVex
 
                         backgroundWorkerSetFlashMode.ReportProgress(0x0F);
 
+                        device.CloseDev(hInDev);
                         e.Result = 1;
                         return;
                     }
@@ -697,6 +706,7 @@ namespace LorvaVex
                 }
             }
             }
+            device.CloseDev(hInDev);
             
             }
         }
@@ -769,9 +779,11 @@ namespace LorvaVex
 
 
                     backgroundWorkerRecover.ReportProgress(20);
+                    device.CloseDev(hInDev);
                     e.Result = 1;
                     return;
                 }
+                device.CloseDev(hInDev);
             }
 
         }
@@ -1040,6 +1052,7 @@ namespace LorvaVex
                 // i * 18 exceeds 255, so readsize must stay below 16 * 18 = 288.
                 if (!device.GetFWVer(hInDev, Convert.ToByte(i * 18), recvData))
                 {
+                    device.CloseDev(hInDev);
                     e.Result = 2;
                     return;
                 }
@@ -1139,6 +1152,7 @@ namespace LorvaVex
                 else
                 {
                     Common.dongleblconnected = true;
+                    device.CloseDev(hInDev);
                     e.Result = 1;
                     return;
                 }
@@ -1160,6 +1174,7 @@ namespace LorvaVex
                 else
                 {
                     Common.dongleconnected = true;
+                    device.CloseDev(hInDev);
                     e.Result = 1;
                     return;
                 }
@@ -1183,6 +1198,7 @@ namespace LorvaVex
                     else
                     {
                         Common.dongleconnected = true;
+                        device.CloseDev(hInDev);
                         e.Result = 1;
                         return;
                     }
