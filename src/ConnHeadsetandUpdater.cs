@@ -569,7 +569,7 @@ namespace LorvaVex
             if (hInDev != IntPtr.Zero)
             {
                 byte[] recvData = new byte[8];
-                if (device.ReadData(hInDev, 0, recvData, (ushort)8))
+                if (device.ReadData(hInDev, 0, recvData, 8))
                 {
                     // AllZero is true only when the 8 bytes at address 0 equal TargetZeroHeader.
                     // Only then does the boot version check go ahead.
@@ -683,7 +683,7 @@ namespace LorvaVex
 
            
             {
-                backgroundWorkerSetFlashMode.ReportProgress(0x05);
+                backgroundWorkerSetFlashMode.ReportProgress(5);
                 Thread.Sleep(100);
 
                 if (device.SetsmDataStep1(hInDev))
@@ -695,7 +695,7 @@ namespace LorvaVex
                     if (device.SetsmDataStep2(hInDev))
                     {
 
-                        backgroundWorkerSetFlashMode.ReportProgress(0x0F);
+                        backgroundWorkerSetFlashMode.ReportProgress(15);
 
                         device.CloseDev(hInDev);
                         e.Result = 1;
@@ -773,7 +773,7 @@ namespace LorvaVex
             {
                 // The 8 bytes written at address 0 are the same region CheckEEPROMData compares
                 // with TargetZeroHeader. The array length sets the write size.
-                byte[] sendData = { (byte)'Y', 0x0, 0xA6, (byte)'g', 0x09, 0xBC, 0x16, 0xD3 };
+                byte[] sendData = Common.updateInfo.TargetHeader;
                 if (device.WriteData(hInDev, 0, sendData, (ushort)sendData.Length))
                 {
 
@@ -913,8 +913,6 @@ namespace LorvaVex
         }
         private void backgroundWorkerUnstallDriver_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            int result = Convert.ToInt32(e.Result);
-
             // Still in STATE_UNSTALL means no arrival came after the uninstall within the polling
             // window. An arrival would have closed the page.
             if (curstate == eState.STATE_UNSTALL)
